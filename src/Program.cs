@@ -21,7 +21,7 @@ namespace FntEditor {
             if(args.Any(s => s.StartsWith("/size:", true, CultureInfo.CurrentCulture))) {
                 var sizeArgs = args
                     .Last(s => s.StartsWith("/size:", true, CultureInfo.CurrentCulture))
-                    .Split(new[] { ':' });
+                    .Split(':');
                 // "/size:W:H" splits into three parts. Any extra parts beyond the height are
                 // ignored.
                 if(sizeArgs.Length >= 3) {
