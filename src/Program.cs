@@ -78,15 +78,15 @@ namespace FntEditor {
         internal static string HelpFile {
             get {
                 var AppLocation = Assembly.GetExecutingAssembly().Location;
-                var bd = Path.GetDirectoryName(AppLocation) + Path.DirectorySeparatorChar;
+                var directory = Path.GetDirectoryName(AppLocation) + Path.DirectorySeparatorChar;
                 var name = Path.GetFileNameWithoutExtension(AppLocation);
                 // A help file in a subfolder named for the current culture, such as "de-DE", wins
                 // over the one beside the executable.
-                var localHelpFile = bd + CultureInfo.CurrentCulture.Name
+                var localHelpFile = directory + CultureInfo.CurrentCulture.Name
                                     + Path.DirectorySeparatorChar + name + ".chm";
                 if(File.Exists(localHelpFile))
                     return localHelpFile;
-                return bd + name + ".chm";
+                return directory + name + ".chm";
             }
         }
     }
